@@ -13,4 +13,18 @@ public class CenteredTextPositioner : IFloatingTextPositioner
     {
         _speed = speed;
     }
+
+    /// <summary>
+    /// Centred on screen, rising from the middle to the top at speed runs per second; false once
+    /// the run is over.
+    /// </summary>
+    public bool GetPosition(ref Vector2 position, GUIContent content, Vector2 size)
+    {
+        _textPosition += Time.deltaTime * _speed;
+        if (_textPosition > 1)
+            return false;
+
+        position = new Vector2(Screen.width / 2f - size.x / 2f, Mathf.Lerp(Screen.height / 2f - size.y / 2f, 0, _textPosition));
+        return true;
+    }
 }
