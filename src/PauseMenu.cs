@@ -13,9 +13,10 @@ public class PauseMenu : MonoBehaviour {
 
         if (pauseMenu == null)
         {
-            // Looked up by hierarchy path each frame until found; the key check starts the frame
-            // after.
+            // Looked up by hierarchy path each frame until found (Find sees active objects only),
+            // then hidden until toggled; the key check starts the frame after.
             pauseMenu = GameObject.Find("HUD/Overlay Canvas/Pause Menu");
+            if (pauseMenu != null) pauseMenu.SetActive(false);
         }
         else
         {
