@@ -86,7 +86,6 @@ public class Animator : Behaviour
     public void SetBool(string name, bool value) { parameters[name] = value; }
     public void SetFloat(string name, float value) { parameters[name] = value; }
     public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-    public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
 }
 
 public class Renderer : Behaviour
@@ -101,7 +100,7 @@ public class SpriteRenderer : Renderer
 public class Shader : Object
 {
     // The shaders this stand-in has, as Unity has its built-in ones.
-    private static readonly Dictionary<string, Shader> shaders = new[] { "Standard", "Sprites/Default", "UI/Default", "Hidden/Internal-Colored" }
+    private static readonly Dictionary<string, Shader> shaders = new[] { "Standard", "Hidden/Internal-Colored" }
         .ToDictionary(n => n, n => new Shader { name = n });
     private static readonly Dictionary<string, int> properties = new Dictionary<string, int>();
 

@@ -96,15 +96,13 @@ public class GUIContent
 
 public class GUIStyle
 {
-    public string name;
-
     /// <summary>A blank style sets each character in an 8 by 16 pixel cell.</summary>
     public Vector2 CalcSize(GUIContent content) => new Vector2(8 * content.text.Length, 16);
 }
 
 public class GUISkin : Object
 {
-    public GUIStyle GetStyle(string styleName) { return new GUIStyle { name = styleName }; }
+    public GUIStyle GetStyle(string styleName) => new GUIStyle();
 }
 
 public static class GUI
