@@ -79,7 +79,7 @@ public static class Scenes
         Box(fire, 1, 1, true);
         fire.AddComponent<FireProperties>();
 
-        GameObject branch = Child(Place("Tree", -8, 3), "Branch", 0, 0);
+        GameObject branch = Child(Place("Tree", -9, 2), "Branch", 1, 1);
         branch.AddComponent<Rigidbody2D>().isKinematic = true;
         BrokenBranches brokenBranches = branch.AddComponent<BrokenBranches>();
         brokenBranches.durationTimeNoGravity = 2;

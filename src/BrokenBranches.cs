@@ -9,6 +9,7 @@ public class BrokenBranches : MonoBehaviour
 {
     private Rigidbody2D rb;
     private bool isBrancheFallen;
+    private Vector3 positionBeforeShake;
 
     //shake variables
     public float shakeAmount = 0.002f;
@@ -46,6 +47,7 @@ public class BrokenBranches : MonoBehaviour
 
     private void Shake()
     {
+        positionBeforeShake = transform.localPosition;
         InvokeRepeating("BeginShake", 0, 0.01f);
         Invoke("StopShake", shakeLength);
     }
@@ -70,8 +72,8 @@ public class BrokenBranches : MonoBehaviour
     void StopShake()
     {
         CancelInvoke("BeginShake");
-        // Resets to the local origin, not to the position held before shaking.
-        gameObject.transform.localPosition = Vector3.zero;
+        // Back to the position held before shaking.
+        gameObject.transform.localPosition = positionBeforeShake;
     }
 
 

@@ -214,7 +214,7 @@ public class GameTests
         for (int frame = 0; frame < 40; frame++, Engine.Step()) shook |= branch.position.y != 3;
         Assert.True(shook);
         Play("run 70");
-        Assert.True(branch.position.y < 2);
+        Assert.True(branch.position.y < 2 && branch.position.x == -8);
     }
 
     [Fact]
