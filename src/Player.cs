@@ -112,8 +112,8 @@ public class Player : IPlayersStats
         }
 
 
-        // No cooldown is applied; every press starts another overlapping HitCo.
-        if (Input.GetButtonDown(hitButton))
+        // A press while the arm is still out is ignored, so punches never overlap.
+        if (Input.GetButtonDown(hitButton) && !arm.activeSelf)
         {
             Hit();
         }
