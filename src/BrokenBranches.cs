@@ -56,16 +56,16 @@ public class BrokenBranches : MonoBehaviour
     {
         if(shakeAmount > 0f)
         {
-            Vector3 camPos = transform.localPosition;
+            Vector3 branchPosition = transform.localPosition;
 
             // Each offset lies in [-shakeAmount, shakeAmount) and adds to the previous position
             // until StopShake.
             float offsetX = Random.value * shakeAmount * 2 - shakeAmount;
             float offsetY = Random.value * shakeAmount * 2 - shakeAmount;
-            camPos.x += offsetX;
-            camPos.y += offsetY;
+            branchPosition.x += offsetX;
+            branchPosition.y += offsetY;
 
-            transform.localPosition = camPos;
+            transform.localPosition = branchPosition;
         }
     }
 
