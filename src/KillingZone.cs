@@ -33,9 +33,8 @@ public class KillingZone : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        string Name = collision.gameObject.name;
         // Objects named exactly "Fire" are deactivated on contact.
-        if (Name == "Fire")
+        if (collision.gameObject.name == "Fire")
         {
             collision.gameObject.SetActive(false);
         }
