@@ -57,7 +57,7 @@ namespace UnityEngine.PostProcessing
             }
             finally
             {
-                ((IDisposable)enumerator).Dispose();
+                enumerator.Dispose();
             }
 
             m_Materials.Clear();
